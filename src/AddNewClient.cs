@@ -101,7 +101,7 @@ namespace TestServerX
             UpdateUI();
             // Picking a proxy type overwrites any typed port with that type's default; direct
             // connection leaves it as is.
-            switch ((ServerX.ConnectionProxyType)cbConMode.SelectedIndex)
+            switch (ConnectionType)
             {
                 case ServerX.ConnectionProxyType.VPT_SOCKS5:
                     udProxyPort.Value = 1080;
