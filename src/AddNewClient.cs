@@ -7,7 +7,7 @@ namespace TestServerX
 {
     public class AddNewClient : Form
     {
-        private IContainer components;
+        private IContainer components = null;
         private Button btnOK;
         private Button btnCancel;
         private TextBox txtClient;
